@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class AdvancedInteractiveObject : MonoBehaviour
+{
+    public abstract void Interact(GameObject interactor);
+}
