@@ -50,9 +50,9 @@ public class MovimientoAleatorio : MonoBehaviour
     void AjustarAlturaTerreno()
     {
         RaycastHit hit;
-        if (Physics.Raycast(new Vector3(destino.x, 100f, destino.z), Vector3.down, out hit, Mathf.Infinity, capaTerreno))
+        if (Physics.Raycast(new Vector3(transform.position.x, 100f, transform.position.z), Vector3.down, out hit, Mathf.Infinity, capaTerreno))
         {
-            transform.position = new Vector3(destino.x, hit.point.y, destino.z);
+            transform.position = new Vector3(transform.position.x, hit.point.y, transform.position.z);
         }
     }
 }
