@@ -57,6 +57,7 @@ public class EnemigoSeguimiento2 : MonoBehaviour
 
             if (objetivo == null)
             {
+                buscarObjetivo();
                 MoverAleatoriamente(); // Si no hay objetivo, se mueve aleatoriamente
             }
             else
