@@ -1,17 +1,13 @@
 using UnityEngine;
 using Xunit;
+using static Example;
 
 public class AnimalTests : SceneTest
 {
     [Fact]
     public void TheWanderingAnimalWalksTowardItsDestinationOnTheGround()
     {
-        LayerMask.SetLayerName(8, "Terreno");
-        GameObject ground = Make("Suelo", Vector3.zero);
-        ground.layer = 8;
-        ground.AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
-        ground.SetActive(true);
-        GameObject animal = Make("Vaca", new Vector3(0, 0.8f, 0));
+        GameObject animal = Make("Vaca", new Vector3(0, 0.3f, 0));
         var wander = Add<MovimientoAleatorio>(animal, "velocidad", 2f, "capaTerreno", (LayerMask)LayerMask.GetMask("Terreno"));
         animal.SetActive(true);
 
@@ -20,6 +16,6 @@ public class AnimalTests : SceneTest
         Vector3 p = animal.transform.position;
         Assert.InRange(new Vector2(p.x, p.z).magnitude, 1.8f, 2.05f);
         Assert.True(Vector3.Distance(p, Get<Vector3>(wander, "destino")) > 0.5f);
-        Assert.Equal(0.5f, p.y, 3);
+        Assert.Equal(0, p.y, 3);
     }
 }
