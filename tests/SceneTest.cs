@@ -7,14 +7,20 @@ using static Example;
 // Each test builds its scene with the example's own builders, on the ground, and runs frames at 60 a second.
 public abstract class SceneTest
 {
-    protected SceneTest()
+    protected SceneTest() => NewScene();
+
+    protected static void NewScene()
     {
         Engine.Reset();
         UnityEngine.Random.InitState(1);
         Ground();
     }
 
-    // The example's player with an empty inventory of the given size, or with these prefabs.
-    protected static AdvancedItemInventory Inventory(AdvancedItem equipedItem = null, params AdvancedItem[] itemList) =>
-        Player(itemList.Length > 0 ? itemList : new AdvancedItem[10], equipedItem, null).GetComponent<AdvancedItemInventory>();
+    // The example's player, with these prefabs first in an inventory of the given size.
+    protected static AdvancedItemInventory Inventory(AdvancedItem equipedItem = null, int size = 10, params AdvancedItem[] prefabs)
+    {
+        var itemList = new AdvancedItem[size];
+        prefabs.CopyTo(itemList, 0);
+        return Player(itemList, equipedItem, null).GetComponent<AdvancedItemInventory>();
+    }
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public override bool Equals(object other) => other is Object o && this == o;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
 
         public static T Instantiate<T>(T original) where T : Object
         {
@@ -152,15 +151,13 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -252,7 +249,7 @@ namespace UnityEngine
             obj.destroyed = true;
             if (obj is GameObject g)
             {
-                while (g.transform.childCount > 0) { var child = g.transform.GetChild(0); child.parent = null; DestroyNow(child.gameObject); }
+                while (g.transform.childCount > 0) DestroyNow(g.transform.GetChild(0).gameObject);
                 g.transform.parent = null;
                 g.components.ForEach(c => c.destroyed = true);
                 GameObject.all.Remove(g);
@@ -272,18 +269,10 @@ namespace UnityEngine
                 if (copy is MonoBehaviour b) b.awoken = b.started = false;
                 clone.components.Add(copy);
             }
+            clone.transform.parent = parent;
             clone.transform.localScale = original.transform.localScale;
-            if (parent is null)
-            {
-                clone.transform.position = original.transform.position;
-                clone.transform.rotation = original.transform.rotation;
-            }
-            else
-            {
-                clone.transform.parent = parent;
-                clone.transform.localPosition = original.transform.localPosition;
-                clone.transform.localRotation = original.transform.localRotation;
-            }
+            clone.transform.position = original.transform.position;
+            clone.transform.rotation = original.transform.rotation;
             for (int i = 0; i < original.transform.childCount; i++) Clone(original.transform.GetChild(i).gameObject, clone.transform);
             clone.SetActive(original.activeSelf);
             return clone;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None, Space, A, D, E, I, S, W, LeftShift, Escape }
+    public enum KeyCode { None, Space, E, I, LeftShift }
 
     public static class Input
     {

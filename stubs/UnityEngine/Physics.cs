@@ -63,7 +63,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~(1 << 2), AllLayers = ~0;
+        public const int DefaultRaycastLayers = ~(1 << 2);
 
         static Collider[] Colliders(int layerMask) => GameObject.all
             .Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
@@ -94,7 +94,7 @@ namespace UnityEngine
         }
 
         // The colliders whose box the sphere touches.
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) =>
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) =>
             Colliders(layerMask).Where(collider =>
             {
                 Vector3 p = collider.Local(position, out Vector3 half);
