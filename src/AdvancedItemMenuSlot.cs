@@ -73,7 +73,10 @@ public class AdvancedItemMenuSlot : MonoBehaviour
             }
             else
             {
-                menu.inventory.AddItemToInventory(menu.selectedItem.slotIndex, item);
+                if (!menu.selectedItem.principal)
+                {
+                    menu.inventory.AddItemToInventory(menu.selectedItem.slotIndex, item);
+                }
                 menu.inventory.AddItemToPrincipal(menu.selectedItem.item);
                 menu.selectedItem = null;
             }

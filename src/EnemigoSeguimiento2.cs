@@ -79,7 +79,7 @@ public class EnemigoSeguimiento2 : MonoBehaviour
                     anim.SetBool("caminando", true);
                 }
             }
-            else if (anim != null)
+            else if (anim != null && objetivo == null)
             {
                 anim.SetBool("caminando", false);
             }

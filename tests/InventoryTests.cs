@@ -119,6 +119,11 @@ public class InventoryTests : SceneTest
         Assert.Same(hoe, inventory.getEquiped());
         Assert.Same(seeds, inventory.getItem(0));
         Assert.False(seeds.gameObject.activeSelf);
+
+        Click(slots[10]);
+        Click(slots[10]);
+        Assert.Same(hoe, inventory.getEquiped());
+        Assert.True(menu.selectedItem == null);
     }
 
     [Fact]
