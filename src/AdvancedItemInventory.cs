@@ -35,7 +35,7 @@ public class AdvancedItemInventory : MonoBehaviour
         
     }
 
-    public int FindfindEmptySlot()
+    public int FindEmptySlot()
     {
         for (int i = 0; i < itemList.Length; i++)
         {
@@ -51,7 +51,7 @@ public class AdvancedItemInventory : MonoBehaviour
     {
         if (equipedItem != null)
         {
-            int emptySlot = FindfindEmptySlot();
+            int emptySlot = FindEmptySlot();
 
 
             if (emptySlot == -1)
