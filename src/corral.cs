@@ -16,9 +16,8 @@ public class corral : AdvancedInteractiveObject
             
             foreach (AdvancedItem item in animals)
             {
-                Component aC = item;
-                aC.transform.parent = this.transform;
-                aC.gameObject.SetActive(false);
+                item.transform.parent = this.transform;
+                item.gameObject.SetActive(false);
                 
             }
             
