@@ -30,12 +30,12 @@ public class AdvancedItemMenu : MonoBehaviour
         print("open");
         gameObject.SetActive(true);
 
-        int a = mainInventoryPanel.transform.childCount;
-        generalSlots = new AdvancedItemMenuSlot[a];
+        int slotCount = mainInventoryPanel.transform.childCount;
+        generalSlots = new AdvancedItemMenuSlot[slotCount];
 
         int i = 0;
 
-        for (i = 0; i < a; i++ )
+        for (i = 0; i < slotCount; i++ )
         {
             
             generalSlots[i] = mainInventoryPanel.transform.GetChild(i).GetComponent<AdvancedItemMenuSlot>();
