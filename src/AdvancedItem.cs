@@ -20,7 +20,7 @@ public class AdvancedItem : AdvancedInteractiveObject
         
         gameObject.SetActive(true);
         gameObject.transform.parent = PlayerMano.transform;
-        gameObject.transform.localPosition = new Vector3(0, 0 , 0);
+        gameObject.transform.localPosition = Vector3.zero;
 
         
     }
