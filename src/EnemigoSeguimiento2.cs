@@ -147,10 +147,10 @@ public class EnemigoSeguimiento2 : MonoBehaviour
 
         for (int i = 0; i < colisionadores.Length; i++)
         {
-            RaycastHit rIngame;
-            if (Physics.Raycast(transform.position, colisionadores[i].transform.position - transform.position, out rIngame, radioVision)) // Fijarme 2 cosas, si el objeto del raycast = target y si esta en mi campo de vision
+            RaycastHit hit;
+            if (Physics.Raycast(transform.position, colisionadores[i].transform.position - transform.position, out hit, radioVision)) // Fijarme 2 cosas, si el objeto del raycast = target y si esta en mi campo de vision
             {
-                if (rIngame.collider.gameObject.layer == LayerMask.NameToLayer(capaObjetivo) &&
+                if (hit.collider.gameObject.layer == LayerMask.NameToLayer(capaObjetivo) &&
                 enConoDeVision(colisionadores[i]))
                 {
                     objetivo = colisionadores[i];
